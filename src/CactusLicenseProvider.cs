@@ -177,7 +177,7 @@ public class CactusLicenseProvider : LicenseProvider
             string filename = EVSATO.Support.LicensingConfig.GetLicenseFilePath(licusageMode);
 
 
-            ld l = new ld();
+            LicenseData l = new LicenseData();
             try
             {
                 l.DecryptAndValidate(filePath, EVSATO.Support.LicensingConfig.PublicKeyLocator);

@@ -239,7 +239,7 @@ public sealed class CactusLicense : License
     /// The default is trial; only a valid license with its Trial flag cleared turns it off.
     /// </summary>
     private bool _trialVersion = true;
-    private ld _ld = new ld();
+    private LicenseData _ld = new LicenseData();
     private PersistedInstallDetailsProvider _persistentDataProvider = PersistedInstallDetailsProvider.Create();
 
     // constructor for trial version

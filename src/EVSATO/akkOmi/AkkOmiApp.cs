@@ -7,7 +7,6 @@ using EVSATO.AppFramework.Forms;
 using EVSATO.AppFramework.Data;
 
 using System.Data;
-using EVSATO.akkOmi.Data;
 using EVSATO.akkOmi.Forms;
 using EVSATO.akkOmi.Controls;
 

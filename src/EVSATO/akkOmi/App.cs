@@ -18,7 +18,7 @@ namespace EVSATO.akkOmi
 
         private LicensedComponent _lic;
 
-        internal CactusLic.CactusLicense Lic
+        internal CactusLicense Lic
         {
             get
             {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
 
 
 using PdfSharp.Charting.Renderers;
@@ -159,11 +159,11 @@ namespace EVSATO.akkOmi
             // The chart widens by one data column per period on top of a fixed 2 cm. For example,
             // three periods give 2 + 11.6 = 13.6 cm.
             double chartWidth = 3.866666793823242 * _periods.Count;
-            chart.Width = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2 + chartWidth);
-            chart.Height = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(7);
+            chart.Width = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2 + chartWidth);
+            chart.Height = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(7);
 
-            // Set up a new series.
-            Series ser = chart.SeriesCollection.AddSeries();
+            // Each category adds its own series below.
+            Series ser;
 
             Table table;
             table = _section.AddTable();
@@ -184,11 +184,13 @@ namespace EVSATO.akkOmi
             foreach (ReportChartCategory reportChartCategory in sec.ReportChart.ReportChartCategories)
             {
                 i = i + 1;
+                ser = chart.SeriesCollection.AddSeries();
                 ser.Name = reportChartCategory.Name;
+                ser.FillFormat.Color = GetColourFromIndex(i - 1);
 
-                // Each category adds its values to the same series and names it again, so only the
-                // last name sticks. Table row 1+i matches the category rows that addDataTable
-                // creates from row 2.
+                // Each category gets its own series, stacked per year and coloured like its
+                // swatch. Table row 1+i matches the category rows that addDataTable creates from
+                // row 2.
                 double[] dataArray = getSumAcrossGroups(reportChartCategory.Groups, reportChartCategory.ReverseSign);
                 ser.Add(dataArray);
 
@@ -197,7 +199,7 @@ namespace EVSATO.akkOmi
                     table2.Rows[1 + i].Cells[3 + j].AddParagraph(dataArray[j].ToString("£#,##0;(£#,##0);-"));
 
                     table2.Rows[1 + i].Cells[3 + j].Borders.Width = 0.25;
-                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                     table2.Rows[1 + i].Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
                 }
@@ -262,7 +264,7 @@ namespace EVSATO.akkOmi
             chart.TopArea.Format.Alignment = ParagraphAlignment.Center;
 
 
-            chart.PlotArea.LineFormat.Color = MigraDoc.DocumentObjectModel.Colors.DarkGray;
+            chart.PlotArea.LineFormat.Color = MigraDocCore.DocumentObjectModel.Colors.DarkGray;
             chart.PlotArea.LineFormat.Width = 1;
 
             _section.AddParagraph(" ");
@@ -288,8 +290,8 @@ namespace EVSATO.akkOmi
 
             chart.Left = 0;
             double chartWidth = 3.866666793823242 * _periods.Count;
-            chart.Width = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2 + chartWidth);
-            chart.Height = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(7.6);
+            chart.Width = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2 + chartWidth);
+            chart.Height = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(7.6);
 
             // Set up a new series.
             Series ser = new Series();
@@ -316,7 +318,7 @@ namespace EVSATO.akkOmi
             bool skipChart = true;
             bool skipTable = true;
 
-            Color[] pointColours = Styles.SeriesColors;
+            uint[] pointColours = Styles.SeriesColors;
 
             double[] dataArray;
             double[] dataArraySales;
@@ -353,7 +355,7 @@ namespace EVSATO.akkOmi
                     skipChart = false;
                     ser = chart.SeriesCollection.AddSeries();
                     ser.Name = reportChartCategory.Name;
-                    ser.ChartType = MigraDoc.DocumentObjectModel.Shapes.Charts.ChartType.Column2D;
+                    ser.ChartType = MigraDocCore.DocumentObjectModel.Shapes.Charts.ChartType.Column2D;
                 }
                 else if (reportChartCategory.Name == "Gross profit" )
                 {
@@ -378,7 +380,7 @@ namespace EVSATO.akkOmi
                     {
                         ser = chart.SeriesCollection.AddSeries();
                         ser.Name = reportChartCategory.Name;
-                        ser.ChartType = MigraDoc.DocumentObjectModel.Shapes.Charts.ChartType.Column2D;
+                        ser.ChartType = MigraDocCore.DocumentObjectModel.Shapes.Charts.ChartType.Column2D;
                     }
                 }
                 else
@@ -389,7 +391,7 @@ namespace EVSATO.akkOmi
                     dataArrayOperatingExpensesAndTax = dataArray;
                     ser = chart.SeriesCollection.AddSeries();
                     ser.Name = reportChartCategory.Name;
-                    ser.ChartType = MigraDoc.DocumentObjectModel.Shapes.Charts.ChartType.Column2D;
+                    ser.ChartType = MigraDocCore.DocumentObjectModel.Shapes.Charts.ChartType.Column2D;
                 }
 
                 if(!skipChart)
@@ -397,6 +399,7 @@ namespace EVSATO.akkOmi
                     i = i + 1;
                     // Add shared data to the series.
                     ser.Add(dataArray);
+                    ser.FillFormat.Color = GetColourFromIndex(i - 1);
 
                     Row row;
                     row = table2.AddRow();
@@ -405,17 +408,17 @@ namespace EVSATO.akkOmi
                     // step with the chart series.
                     row.Cells[1].Shading.Color = GetColourFromIndex(i - 1);
                     row.Cells[1].Borders.Width = 0.25;
-                    row.Cells[1].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                    row.Cells[1].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
                     row.Cells[2].AddParagraph(reportChartCategory.Name);
                     row.Cells[2].Borders.Width = 0.25;
-                    row.Cells[2].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                    row.Cells[2].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                     for (int j = 0; j < dataArray.Length; j++)
                     {
                         row.Cells[3 + j].AddParagraph(dataArray[j].ToString("£#,##0;(£#,##0);-"));
 
                         row.Cells[3 + j].Borders.Width = 0.25;
-                        row.Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                        row.Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                         row.Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
                     }
@@ -433,14 +436,14 @@ namespace EVSATO.akkOmi
                 row1b = table2.AddRow();
                 row1b.Cells[2].AddParagraph("Gross profit margin");
                 row1b.Cells[2].Borders.Width = 0.25;
-                row1b.Cells[2].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                row1b.Cells[2].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
             }
 
             row2 = table2.AddRow();
             row2.Cells[2].AddParagraph("Net profit margin");
             row2.Cells[2].Borders.Width = 0.25;
-            row2.Cells[2].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+            row2.Cells[2].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
             // This loop runs up to _periods.Count, while the arrays hold at most three values, so
             // it needs three periods or fewer.
@@ -469,12 +472,12 @@ namespace EVSATO.akkOmi
                 {
                     row1b.Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
                     row1b.Cells[3 + j].Borders.Width = 0.25;
-                    row1b.Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                    row1b.Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
                 }
 
                 row2.Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
                 row2.Cells[3 + j].Borders.Width = 0.25;
-                row2.Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                row2.Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
             }
 
             // x axis
@@ -507,7 +510,7 @@ namespace EVSATO.akkOmi
             chart.TopArea.AddParagraph("Profitability compared to sales");
             chart.TopArea.Format.Alignment = ParagraphAlignment.Center;
 
-            chart.PlotArea.LineFormat.Color = MigraDoc.DocumentObjectModel.Colors.DarkGray;
+            chart.PlotArea.LineFormat.Color = MigraDocCore.DocumentObjectModel.Colors.DarkGray;
             chart.PlotArea.LineFormat.Width = 1;
 
             _section.AddPageBreak();
@@ -595,8 +598,8 @@ namespace EVSATO.akkOmi
                 Chart chart = new Chart(ChartType.Pie2D);
 
                 chart.Left = 0;
-                chart.Width = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(3.8);
-                chart.Height = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(3.8);
+                chart.Width = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(3.8);
+                chart.Height = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(3.8);
 
                 Series ser = chart.SeriesCollection.AddSeries();
 
@@ -631,7 +634,7 @@ namespace EVSATO.akkOmi
                     {
                         dataCell = 0.000000001;
                     }
-                    ser.Add(dataCell);
+                    ser.Add(dataCell).FillFormat.Color = GetColourFromIndex(i - 1);
                     xseries.Add(reportChartCategory.Name);
 
 
@@ -647,7 +650,7 @@ namespace EVSATO.akkOmi
                     }
 
                     table2.Rows[1 + i].Cells[3 + j].Borders.Width = 0.25;
-                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                     table2.Rows[1 + i].Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
                 }
@@ -712,8 +715,8 @@ namespace EVSATO.akkOmi
                 // Unlike the cost analysis pies, this chart is offset by one column width inside
                 // its cell.
                 chart.Left = "3.8cm";
-                chart.Width = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(3.8);
-                chart.Height = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(3.8);
+                chart.Width = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(3.8);
+                chart.Height = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(3.8);
 
 
                 Series ser = chart.SeriesCollection.AddSeries();
@@ -743,7 +746,7 @@ namespace EVSATO.akkOmi
                     // text is shown instead of the chart.
                     if( dataCell > 0 )
                     {
-                        ser.Add(dataCell);
+                        ser.Add(dataCell).FillFormat.Color = GetColourFromIndex(i - 1);
                         xseries.Add(reportChartCategory.Name);
                     }
 
@@ -757,7 +760,7 @@ namespace EVSATO.akkOmi
                     }
 
                     table2.Rows[1 + i].Cells[3 + j].Borders.Width = 0.25;
-                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                     table2.Rows[1 + i].Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
                 }
@@ -804,8 +807,8 @@ namespace EVSATO.akkOmi
             // Set up a stacked column chart.
             chart.Type = ChartType.ColumnStacked2D;
 
-            // Set up a new series.
-            Series ser = chart.SeriesCollection.AddSeries();
+            // Each category adds its own series below.
+            Series ser;
 
             Table table;
             table = _section.AddTable();
@@ -823,8 +826,8 @@ namespace EVSATO.akkOmi
             // the cell holds the same chart object.
             chart.Left = 0;
             double chartWidth = 3.866666793823242 * _periods.Count;
-            chart.Width = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2 + chartWidth);
-            chart.Height = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(8);
+            chart.Width = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2 + chartWidth);
+            chart.Height = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(8);
 
 
             Table table2;
@@ -835,7 +838,9 @@ namespace EVSATO.akkOmi
             foreach (ReportChartCategory reportChartCategory in sec.ReportChart.ReportChartCategories)
             {
                 i = i + 1;
+                ser = chart.SeriesCollection.AddSeries();
                 ser.Name = reportChartCategory.Name;
+                ser.FillFormat.Color = GetColourFromIndex(i - 1);
 
                 double[] dataArray = getSumAcrossGroups(reportChartCategory.Groups, reportChartCategory.ReverseSign);
                 ser.Add(dataArray);
@@ -845,7 +850,7 @@ namespace EVSATO.akkOmi
                     table2.Rows[1 + i].Cells[3 + j].AddParagraph(dataArray[j].ToString("£#,##0;(£#,##0);-"));
 
                     table2.Rows[1 + i].Cells[3 + j].Borders.Width = 0.25;
-                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                    table2.Rows[1 + i].Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                     table2.Rows[1 + i].Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
                 }
@@ -902,7 +907,7 @@ namespace EVSATO.akkOmi
             chart.TopArea.Format.Alignment = ParagraphAlignment.Center;
 
 
-            chart.PlotArea.LineFormat.Color = MigraDoc.DocumentObjectModel.Colors.DarkGray;
+            chart.PlotArea.LineFormat.Color = MigraDocCore.DocumentObjectModel.Colors.DarkGray;
             chart.PlotArea.LineFormat.Width = 1;
 
             _section.AddParagraph(" ");
@@ -948,9 +953,9 @@ namespace EVSATO.akkOmi
             Series ser = chart.SeriesCollection.AddSeries();
 
             chart.Left = 0;
-            chart.Width = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(14.8);
+            chart.Width = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(14.8);
             double chartHeight = 2 * _periods.Count;
-            chart.Height = MigraDoc.DocumentObjectModel.Unit.FromCentimeter(2 + chartHeight);
+            chart.Height = MigraDocCore.DocumentObjectModel.Unit.FromCentimeter(2 + chartHeight);
 
             Table table2;
             table2 = _section.AddTable();
@@ -1010,14 +1015,14 @@ namespace EVSATO.akkOmi
                 table.Rows[2].Cells[3 + j].AddParagraph((ratioAssets[_periods.Count - 1 - j] / 100).ToString("#,##0%;(#,##0%);-%"));
 
                 table.Rows[2].Cells[3 + j].Borders.Width = 0.25;
-                table.Rows[2].Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                table.Rows[2].Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                 table.Rows[2].Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
 
                 table.Rows[3].Cells[3 + j].AddParagraph((ratioLiabilities[_periods.Count - 1 - j] / 100).ToString("#,##0%;(#,##0%);-%"));
 
                 table.Rows[3].Cells[3 + j].Borders.Width = 0.25;
-                table.Rows[3].Cells[3 + j].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                table.Rows[3].Cells[3 + j].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                 table.Rows[3].Cells[3 + j].Format.Alignment = ParagraphAlignment.Right;
             }
@@ -1028,10 +1033,12 @@ namespace EVSATO.akkOmi
             // sign, not from each category.
             ser.Name = sec.ReportChart.ReportChartCategories[0].Name;
             ser.Add(ratioAssets);
+            ser.FillFormat.Color = GetColourFromIndex(0);
 
             ser = chart.SeriesCollection.AddSeries();
             ser.Name = sec.ReportChart.ReportChartCategories[1].Name;
             ser.Add(ratioLiabilities);
+            ser.FillFormat.Color = GetColourFromIndex(1);
 
 
             chart.XAxis.Title.Caption = " ";
@@ -1071,7 +1078,7 @@ namespace EVSATO.akkOmi
             chart.TopArea.Format.Alignment = ParagraphAlignment.Center;
 
 
-            chart.PlotArea.LineFormat.Color = MigraDoc.DocumentObjectModel.Colors.DarkGray;
+            chart.PlotArea.LineFormat.Color = MigraDocCore.DocumentObjectModel.Colors.DarkGray;
             chart.PlotArea.LineFormat.Width = 1;
 
 
@@ -1216,7 +1223,7 @@ namespace EVSATO.akkOmi
                 table.Rows[1].Cells[3 + k].Format.Alignment = ParagraphAlignment.Center;
 
                 table.Rows[1].Cells[3 + k].Borders.Width = 0.25;
-                table.Rows[1].Cells[3 + k].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                table.Rows[1].Cells[3 + k].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
             }
         }
 
@@ -1263,12 +1270,12 @@ namespace EVSATO.akkOmi
                 table.Rows[1].Cells[3 + k].Format.Alignment = ParagraphAlignment.Center;
 
                 table.Rows[1].Cells[3 + k].Borders.Width = 0.25;
-                table.Rows[1].Cells[3 + k].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                table.Rows[1].Cells[3 + k].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
             }
 
 
 
-            Color[] pointColours = Styles.SeriesColors;
+            uint[] pointColours = Styles.SeriesColors;
 
             for (int i = 0; i < sec.ReportChart.ReportChartCategories.Count; i++)
             {
@@ -1278,11 +1285,11 @@ namespace EVSATO.akkOmi
                 // chart's series colours in the same order.
                 table.Rows[i + 2].Cells[1].Shading.Color = GetColourFromIndex(i);
                 table.Rows[i + 2].Cells[1].Borders.Width = 0.25;
-                table.Rows[i + 2].Cells[1].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                table.Rows[i + 2].Cells[1].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
 
                 table.Rows[i + 2].Cells[2].AddParagraph(sec.ReportChart.ReportChartCategories[i].Name);
                 table.Rows[i + 2].Cells[2].Borders.Width = 0.25;
-                table.Rows[i + 2].Cells[2].Borders.Color = MigraDoc.DocumentObjectModel.Color.LightGray;
+                table.Rows[i + 2].Cells[2].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
             }
         }
 

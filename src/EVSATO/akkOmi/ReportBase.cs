@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using System.Windows.Forms;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel.Shapes.Charts;
-using PdfSharp.Drawing;
+using MigraDocCore.Rendering;
+using MigraDocCore.DocumentObjectModel.Shapes.Charts;
+using PdfSharpCore.Drawing;
 using System.Data;
 using PdfSharp.Charting;
-using MigraDoc.DocumentObjectModel.IO;
+using MigraDocCore.DocumentObjectModel.IO;
 
 namespace EVSATO.akkOmi
 {

@@ -5,13 +5,13 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 using PdfSharp.Charting;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
 
 namespace EVSATO.akkOmi
 {
@@ -27,7 +27,7 @@ namespace EVSATO.akkOmi
         /// </summary>
         public void Generate(DataTable tbFile, List<DateTime> periods, String clientsName, String pathToClientFile, string financialYear0Definition, String financialYear1Definition, String financialYear2Definition, String serverName, ReportBase report)
         {
-            MigraDoc.Rendering.PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer();
+            MigraDocCore.Rendering.PdfDocumentRenderer pdfRenderer = new PdfDocumentRenderer();
 
             report.TBData = tbFile;
 

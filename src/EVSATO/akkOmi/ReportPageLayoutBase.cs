@@ -1,10 +1,10 @@
 using System;
 using System.Net.Mail;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
 
 namespace EVSATO.akkOmi
 {
@@ -14,7 +14,7 @@ namespace EVSATO.akkOmi
     /// </summary>
     abstract class ReportPageLayoutBase : ReportBase
     {
-        protected Document document = new MigraDoc.DocumentObjectModel.Document();
+        protected Document document = new MigraDocCore.DocumentObjectModel.Document();
 
         protected static Color tableBorder = new Color(81, 125, 192);
         protected static Color tableBlue = new Color(235, 240, 249);

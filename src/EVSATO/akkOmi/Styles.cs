@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 
 namespace EVSATO.akkOmi
 {

@@ -66,6 +66,7 @@ namespace EVSATO.AppFramework.ExceptionReporting
 
         public void DisplayException(Exception excp)
         {
+            System.Windows.Forms.MessageBox.Show(excp.Message, System.Windows.Forms.Application.ProductName, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
         }
 
         public static void DisplayFeedbackForm()

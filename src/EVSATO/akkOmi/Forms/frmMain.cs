@@ -8,7 +8,6 @@ using System.Data.OleDb;
 using System.Collections.Generic;
 using PdfSharp.Charting.Renderers;
 
-using EVSATO.akkOmi.ReportEntities;
 using EVSATO.akkOmi.Controls;
 
 namespace EVSATO.akkOmi.Forms
