@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using EVSATO.AppFramework.Forms;
@@ -18,7 +19,7 @@ namespace EVSATO.akkOmi.Forms
             InitializeComponent();
 
             lblProductName.Text = Application.ProductName;
-            lblVersion.Text = "Version " + Application.ProductVersion;
+            lblVersion.Text = "Version " + Assembly.GetExecutingAssembly().GetName().Version;
         }
 
         /// <summary>
