@@ -53,16 +53,13 @@ internal class IsoStorer : PersistedInstallDetailsProvider
 
     /// <summary>
     /// Expired past the expiry date, or when the clock reads more days before the installation
-    /// date than LicensingConfig allows.
+    /// date than LicensingConfig allows. With nothing stored the installation date is MinValue,
+    /// so the trial counts as expired.
     /// </summary>
     internal override bool HasExpired
     {
         get
         {
-            if (!IsPersistedInfoPresent())
-            {
-                return false;
-            }
             DateTime installed = GetInstallationDate();
             return DateTime.Now > installed.AddDays(EVSATO.Controls.LicensingConfig.TRIAL_PERIOD)
                 || DateTime.Now < installed.AddDays(-EVSATO.Controls.LicensingConfig.CHANGE_IN_DAYS_COMPARED_TO_INSTALL_DATE_WHICH_TO_LOCK_PRODUCT);

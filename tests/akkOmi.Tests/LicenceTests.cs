@@ -64,6 +64,7 @@ namespace akkOmi.Tests
                 {
                     Assert.Equal(DateTime.MinValue, tracker.GetInstallationDate());
                     Assert.Equal(DateTime.MinValue, tracker.GetExpiryDate());
+                    Assert.True(tracker.HasExpired);
 
                     tracker.InstallRegCode();
 
