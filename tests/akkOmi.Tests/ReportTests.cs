@@ -44,6 +44,26 @@ namespace akkOmi.Tests
         }
 
         [Fact]
+        public void Generate_CountsAnEmptyBalanceCellAsNothing()
+        {
+            TestSupport.UseBritishDates();
+            using (TempConfig config = new TempConfig())
+            {
+                akkOmiApp.CheckInputFileResults res = akkOmiApp.Instance.CheckInputFile(config.Write("client.csv", TestSupport.TrialBalance));
+                // The 2020 wages cell left empty, as a table read from a database may hold it.
+                res.Data.Select("Column1 = '7000'")[0][2] = DBNull.Value;
+
+                TestSupport.CloseBoxesDuring(() => new ReportEngine().Generate(res.Data, res.Periods, "CLIENT", config.Folder,
+                    "For The Year Ended", "For The Year Ended", "For The Year Ended", "", new DefaultReport()));
+
+                string text = string.Concat(pageTexts(Directory.GetFiles(config.Folder, "*.pdf").Single()));
+                // Net profit 100,000 - 40,000 - 10,000 - 3,000; cost of sales 40,000 of 50,000 costs.
+                Assert.Contains("(47%)", text);
+                Assert.Contains("(80%)", text);
+            }
+        }
+
+        [Fact]
         public void ConfigurationIsReadFromTheServerLocation()
         {
             using (TempConfig config = new TempConfig())

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EVSATO.akkOmi;
 using EVSATO.akkOmi.Controls;
@@ -27,6 +28,23 @@ namespace akkOmi.Tests
 
                 Assert.Equal(new[] { "Report", "Your Practice", "Licence", "Group Mappings", "Report Groups", "Advanced" },
                     tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+            }
+        }
+
+        [Fact]
+        public void ReportTab_AFileThatFailsItsCheckDisablesGenerate()
+        {
+            TestSupport.UseBritishDates();
+            using (TempConfig config = new TempConfig())
+            using (frmMain form = new frmMain())
+            {
+                MethodInfo analyseDataFile = typeof(frmMain).GetMethod("analyseDataFile", BindingFlags.NonPublic | BindingFlags.Instance);
+                Button generate = find<Button>(form, "btnGenerate");
+
+                TestSupport.CloseBoxesDuring(() => analyseDataFile.Invoke(form, new object[] { config.Write("client.csv", TestSupport.TrialBalance) }));
+                Assert.True(generate.Enabled);
+                TestSupport.CloseBoxesDuring(() => analyseDataFile.Invoke(form, new object[] { config.Write("wrong.csv", "Code,Description\n4000,Sales\n") }));
+                Assert.False(generate.Enabled);
             }
         }
 

@@ -540,7 +540,7 @@ namespace EVSATO.akkOmi
             // Highlight any words marked
             string[] delimiterF = { "&[highlight]" };
             // Splitting on the marker makes every other piece bold. If the text starts with the
-            // marker, the first piece is empty and bold, so bold still falls on the text after
+            // marker, the first piece is empty and plain, so bold still falls on the text after
             // each opening marker.
             string[] wordsF = stdText.Split(delimiterF, StringSplitOptions.None);
             if (stdText.IndexOf("&[highlight]") == -1)
@@ -551,15 +551,15 @@ namespace EVSATO.akkOmi
             {
                 Paragraph paragraph = _section.AddParagraph();
                 bool highlight;
-                // A marker at index 0 means the text opens with a highlighted run, so highlighting
-                // starts on.
+                // A marker at index 0 leaves an empty first piece, so highlighting starts off
+                // there too.
                 if (stdText.IndexOf("&[highlight]") > 0)
                 {
                     highlight = false;
                 }
                 else
                 {
-                    highlight = true;
+                    highlight = false;
                 }
 
                 for (int i = 0; i < wordsF.Length; i++)
@@ -730,10 +730,12 @@ namespace EVSATO.akkOmi
                 foreach (ReportChartCategory reportChartCategory in sec.ReportChart.ReportChartCategories)
                 {
                     double dataCell = getTotalForGroups(reportChartCategory.Groups, j, reportChartCategory.ReverseSign);
-                    // Unlike cost analysis, this total includes negative values. A loss can shrink
-                    // or cancel the denominator, so shares can exceed 100% or turn negative. The
-                    // "n/a" branch covers totals at or below zero.
-                    totalPositiveValue = totalPositiveValue + dataCell;
+                    // As in cost analysis, only positive values count, like the pie's slices. The
+                    // "n/a" branch covers the case where none is positive.
+                    if (dataCell > 0)
+                    {
+                        totalPositiveValue = totalPositiveValue + dataCell;
+                    }
                 }
 
                 foreach (ReportChartCategory reportChartCategory in sec.ReportChart.ReportChartCategories)

@@ -59,9 +59,8 @@ namespace EVSATO.akkOmi
                 {
                     // add to Result if is in group required
                     var column = 2 + columnCounter;
-                    // A DBNull cell is not null, so the double cast below throws for empty
-                    // database values.
-                    if (row[column] != null)
+                    // An empty cell is DBNull and adds nothing.
+                    if (row[column] != DBNull.Value)
                     {
                         // The account code in column 0 must parse as an integer or int.Parse
                         // throws.
@@ -95,7 +94,7 @@ namespace EVSATO.akkOmi
                 if (Mappings.IsCodeInGroups(accountID, groups))
                 {
                     // The period is zero-based: period 0 reads column 2, the first balance.
-                    double balance = (double)row[period + 2];
+                    double balance = row[period + 2] == DBNull.Value ? 0 : (double)row[period + 2];
                     result = result + balance;
                 }
             }
@@ -144,7 +143,7 @@ namespace EVSATO.akkOmi
                 {
                     // add to Result if is in group required
                     var column = 2 + columnCounter;
-                    if (row[column] != null)
+                    if (row[column] != DBNull.Value)
                     {
                         var accountID = int.Parse(row[0].ToString());
                         if (Mappings.IsCodeInGroups(accountID, groups))

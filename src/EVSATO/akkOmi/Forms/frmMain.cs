@@ -237,6 +237,7 @@ namespace EVSATO.akkOmi.Forms
 
             if ( _res==null)
             {
+                btnGenerate.Enabled = false;
                 MsgBox.Show("There was a problem reading the file. Please Browse to it again.", "Problem reading the file", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
