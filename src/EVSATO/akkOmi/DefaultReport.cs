@@ -230,8 +230,6 @@ namespace EVSATO.akkOmi
 
             // Set up a new series.
             XSeries xseries = chart.XValues.AddXSeries();
-            // The colour read from the zero series is never used.
-            Color xSeriesColour = ser.FillFormat.Color;
 
             // This assumes at least one period. More than three periods falls into the last
             // branch, and only the first three years are labelled.
@@ -317,8 +315,6 @@ namespace EVSATO.akkOmi
             int i = 0;
             bool skipChart = true;
             bool skipTable = true;
-
-            uint[] pointColours = Styles.SeriesColors;
 
             double[] dataArray;
             double[] dataArraySales;
@@ -427,10 +423,9 @@ namespace EVSATO.akkOmi
 
             }
 
-            // These placeholder rows are never attached to the table; they only satisfy definite
+            // This placeholder row is never attached to the table; it only satisfies definite
             // assignment when skipTable keeps the gross margin row out.
             Row row1b = new Row();
-            Row row2 = new Row();
             if( !skipTable )
             {
                 row1b = table2.AddRow();
@@ -440,7 +435,7 @@ namespace EVSATO.akkOmi
 
             }
 
-            row2 = table2.AddRow();
+            Row row2 = table2.AddRow();
             row2.Cells[2].AddParagraph("Net profit margin");
             row2.Cells[2].Borders.Width = 0.25;
             row2.Cells[2].Borders.Color = MigraDocCore.DocumentObjectModel.Colors.LightGray;
@@ -550,17 +545,9 @@ namespace EVSATO.akkOmi
             else
             {
                 Paragraph paragraph = _section.AddParagraph();
-                bool highlight;
                 // A marker at index 0 leaves an empty first piece, so highlighting starts off
                 // there too.
-                if (stdText.IndexOf("&[highlight]") > 0)
-                {
-                    highlight = false;
-                }
-                else
-                {
-                    highlight = false;
-                }
+                bool highlight = false;
 
                 for (int i = 0; i < wordsF.Length; i++)
                 {
@@ -1276,8 +1263,6 @@ namespace EVSATO.akkOmi
             }
 
 
-
-            uint[] pointColours = Styles.SeriesColors;
 
             for (int i = 0; i < sec.ReportChart.ReportChartCategories.Count; i++)
             {
