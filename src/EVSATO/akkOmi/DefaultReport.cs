@@ -26,8 +26,8 @@ namespace EVSATO.akkOmi
         /// <summary>
         /// Creates the ReportDocument as a PDF report definition from the ReportDefinition input.
         /// </summary>
-        /// <param name="reportDefintion">The report definition to use for the layout.</param>
-        internal override Document Generate(ReportDefinition reportDefintion, List<DateTime> periods, string clientsName, string financialYear0Definition, string financialYear1Definition, string financialYear2Definition)
+        /// <param name="reportDefinition">The report definition to use for the layout.</param>
+        internal override Document Generate(ReportDefinition reportDefinition, List<DateTime> periods, string clientsName, string financialYear0Definition, string financialYear1Definition, string financialYear2Definition)
         {
             _financialYear0Definition = financialYear0Definition;
             _financialYear1Definition = financialYear1Definition;
@@ -43,7 +43,7 @@ namespace EVSATO.akkOmi
             Styles.DefineStyles(_document);
 
             // Create page
-            createPage(reportDefintion);
+            createPage(reportDefinition);
 
             return _document;
         }
@@ -53,7 +53,7 @@ namespace EVSATO.akkOmi
         /// Builds the title page in its own section, then one numbered section that holds the
         /// report sections in the order the definition lists them.
         /// </summary>
-        private void createPage(ReportDefinition reportDefintion)
+        private void createPage(ReportDefinition reportDefinition)
         {
             Section firstSection = _document.AddSection();
 
@@ -85,7 +85,7 @@ namespace EVSATO.akkOmi
 
 
             // Loop through report sections in the report definition and add all paragraphs.
-            foreach (ReportSection reportSection in reportDefintion.ResportSections)
+            foreach (ReportSection reportSection in reportDefinition.ResportSections)
             {
                 if (reportSection.Name == "Sales")
                 {

@@ -20,7 +20,7 @@ namespace EVSATO.akkOmi
         public GeneralSettings Settings;
         public StandardTextProvider StandardTextProvider = new StandardTextProvider();
 
-        abstract internal Document Generate(ReportDefinition reportDefintion, List<DateTime> periods, string clientsName, string financialYear0Definition, string financialYear1Definition, string financialYear2Definition);
+        abstract internal Document Generate(ReportDefinition reportDefinition, List<DateTime> periods, string clientsName, string financialYear0Definition, string financialYear1Definition, string financialYear2Definition);
 
 
         /// <summary>
