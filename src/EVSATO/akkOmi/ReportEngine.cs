@@ -35,9 +35,9 @@ namespace EVSATO.akkOmi
 
             // Settings and Mappings are set on the report before report.Generate runs, because the
             // layout reads them.
-            report.Settings = (GeneralSettings)cFileManager.GetObjectFromFile("GeneralSettings.xml", typeof(GeneralSettings));
-            report.Mappings = (Mappings)cFileManager.GetObjectFromFile("GroupMappings.xml", typeof(Mappings));
-            ReportDefinitions rDefs = (ReportDefinitions)cFileManager.GetObjectFromFile("ReportDefinitions.xml", typeof(ReportDefinitions));
+            report.Settings = (GeneralSettings)cFileManager.GetObjectFromFile(akkOmiApp.XmlFileNames.SettingsFile, typeof(GeneralSettings));
+            report.Mappings = (Mappings)cFileManager.GetObjectFromFile(akkOmiApp.XmlFileNames.GroupMappings, typeof(Mappings));
+            ReportDefinitions rDefs = (ReportDefinitions)cFileManager.GetObjectFromFile(akkOmiApp.XmlFileNames.ReportDefinitions, typeof(ReportDefinitions));
 
             // Only the first entry in ReportDefinitions.xml is used.
             Document doc = report.Generate(rDefs.Reports[0], periods, clientsName, financialYear0Definition, financialYear1Definition, financialYear2Definition);

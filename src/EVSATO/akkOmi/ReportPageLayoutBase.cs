@@ -83,7 +83,7 @@ namespace EVSATO.akkOmi
             Paragraph paragraph = section.Footers.Primary.AddParagraph();
 
             paragraph.Format.SpaceBefore = "1cm";
-            paragraph.Format.Font.Size = akkOmiApp.Instance.GetSettings().FontSize;;
+            paragraph.Format.Font.Size = akkOmiApp.Instance.GetSettings().FontSize;
             paragraph.Format.Alignment = ParagraphAlignment.Center;
             paragraph.AddText("Page ");
             // The page number is filled in per page at render time.

@@ -134,7 +134,7 @@ namespace EVSATO.akkOmi.Forms
 					{
 						ConfigFileManager mgr = new ConfigFileManager();
 
-                        GeneralSettings settings = (GeneralSettings)mgr.GetObjectFromFile("GeneralSettings.xml", typeof(GeneralSettings));
+                        GeneralSettings settings = (GeneralSettings)mgr.GetObjectFromFile(akkOmiApp.XmlFileNames.SettingsFile, typeof(GeneralSettings));
 
 						_initialDirectory = settings.PathToClientFolders;
 					}
