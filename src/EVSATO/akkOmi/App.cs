@@ -22,7 +22,7 @@ namespace EVSATO.akkOmi
         {
             get
             {
-                if ((this._lic == null))
+                if (this._lic == null)
                 {
                     this._lic = new LicensedComponent();
                 }
@@ -35,7 +35,7 @@ namespace EVSATO.akkOmi
             [System.Diagnostics.DebuggerHidden()]
             get
             {
-                if ((_Instance == null))
+                if (_Instance == null)
                 {
                     _Instance = new App();
                 }
@@ -78,16 +78,14 @@ namespace EVSATO.akkOmi
 
         private static void upgradeApplicationSettings()
         {
-            Assembly _assembly = Assembly.GetExecutingAssembly();
-            Version _version = _assembly.GetName().Version;
-            string _verString = _version.ToString();
+            string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
             // if this version of the software has not updated the settings then upgrade them now
-            if (Settings.Default.ApplicationVersion != _version.ToString())
+            if (Settings.Default.ApplicationVersion != version)
             {
                 // Upgrade brings the user's settings over from the previous version.
                 Settings.Default.Upgrade();
-                Settings.Default.ApplicationVersion = _verString;
+                Settings.Default.ApplicationVersion = version;
             }
         }
 
