@@ -40,11 +40,11 @@ namespace EVSATO.akkOmi.Forms
 		private System.Windows.Forms.Button btnClose;
 		private System.Windows.Forms.Label label7;
 		private System.Windows.Forms.TextBox txtClientTBFileLocation;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btnBrowseServerLocation;
 		private System.Windows.Forms.TextBox txtServerLocation;
 		private System.Windows.Forms.TabControl tbcMain;
-		private System.Windows.Forms.TabPage tblReport;
-		private System.Windows.Forms.TabPage tblAdvanced;
+		private System.Windows.Forms.TabPage tpReport;
+		private System.Windows.Forms.TabPage tpAdvanced;
 		private System.Windows.Forms.Label lblTwoReportingPeriodsAgoEndDate;
 		private System.Windows.Forms.Label lblPreviousReportingPeriodEnd;
 		private System.Windows.Forms.Label lblCurrentReportingPeriodEnd;
@@ -82,8 +82,8 @@ namespace EVSATO.akkOmi.Forms
 			cmbFinancialYear2.Enabled = false;
 			btnGenerate.Enabled = false;
 
-			// All three combos are bound to the same PeriodDefintions list, and the designer items
-			// on the second and third are replaced by it.
+			// Each combo is bound to its own copy of PeriodDefintions, as GetSettings reads the file
+			// each time; the designer items on the second and third are replaced by it.
 			cmbFinancialYear0.DataSource = akkOmiApp.Instance.GetSettings().PeriodDefintions;
 			cmbFinancialYear1.DataSource = akkOmiApp.Instance.GetSettings().PeriodDefintions;
 			cmbFinancialYear2.DataSource = akkOmiApp.Instance.GetSettings().PeriodDefintions;
@@ -110,9 +110,9 @@ namespace EVSATO.akkOmi.Forms
 		{
 			// ColourMode is static, so it applies to every report generated until the box changes.
 			if ( chkGenerateInColour.Checked )
-				ColourManager.ColourMode = PdfSharp.Charting.Renderers.ColourManager.eColourMode.Colour;
+				ColourManager.ColourMode = ColourManager.eColourMode.Colour;
 			else
-				ColourManager.ColourMode = PdfSharp.Charting.Renderers.ColourManager.eColourMode.BlackAndWhite;
+				ColourManager.ColourMode = ColourManager.eColourMode.BlackAndWhite;
 
             
 		}
@@ -435,7 +435,7 @@ namespace EVSATO.akkOmi.Forms
 
 		#endregion
 		#region event handlers
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnBrowseServerLocation_Click(object sender, System.EventArgs e)
 		{
 			using(FolderBrowserDialog dialog = new FolderBrowserDialog())
 			{
@@ -525,10 +525,10 @@ namespace EVSATO.akkOmi.Forms
 			this.btnClose = new System.Windows.Forms.Button();
 			this.label7 = new System.Windows.Forms.Label();
 			this.txtClientTBFileLocation = new System.Windows.Forms.TextBox();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnBrowseServerLocation = new System.Windows.Forms.Button();
 			this.txtServerLocation = new System.Windows.Forms.TextBox();
 			this.tbcMain = new System.Windows.Forms.TabControl();
-			this.tblReport = new System.Windows.Forms.TabPage();
+			this.tpReport = new System.Windows.Forms.TabPage();
 			this.chkGenerateInColour = new System.Windows.Forms.CheckBox();
 			this.groupBox2 = new System.Windows.Forms.GroupBox();
 			this.lblTwoReportingPeriodsAgoEndDate = new System.Windows.Forms.Label();
@@ -538,19 +538,19 @@ namespace EVSATO.akkOmi.Forms
 			this.tpLicence = new System.Windows.Forms.TabPage();
 			this.tpMappings = new System.Windows.Forms.TabPage();
 			this.tpReportGroups = new System.Windows.Forms.TabPage();
-			this.tblAdvanced = new System.Windows.Forms.TabPage();
+			this.tpAdvanced = new System.Windows.Forms.TabPage();
 			this.licenceCtl2 = new EVSATO.akkOmi.Controls.LicenceCtl();
 			this.mappingsViewerCtl1 = new EVSATO.akkOmi.Controls.MappingsViewerCtl();
 			this.chartGroupCtls1 = new EVSATO.akkOmi.Controls.ChartGroupCtls();
 			this.practiceSettingsCtl2 = new EVSATO.akkOmi.Controls.PracticeSettingsCtl();
 			this.tbcMain.SuspendLayout();
-			this.tblReport.SuspendLayout();
+			this.tpReport.SuspendLayout();
 			this.groupBox2.SuspendLayout();
 			this.tpPractice.SuspendLayout();
 			this.tpLicence.SuspendLayout();
 			this.tpMappings.SuspendLayout();
 			this.tpReportGroups.SuspendLayout();
-			this.tblAdvanced.SuspendLayout();
+			this.tpAdvanced.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// btnBrowse
@@ -696,15 +696,15 @@ namespace EVSATO.akkOmi.Forms
 			this.txtClientTBFileLocation.Validated += new System.EventHandler(this.txtClientTBFileLocation_Validated);
 			this.txtClientTBFileLocation.Leave += new System.EventHandler(this.txtClientTBFileLocation_Leave);
 			// 
-			// button1
+			// btnBrowseServerLocation
 			// 
-			this.button1.Location = new System.Drawing.Point(448, 25);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(75, 23);
-			this.button1.TabIndex = 2;
-			this.button1.Text = "Browse...";
-			this.button1.UseVisualStyleBackColor = true;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnBrowseServerLocation.Location = new System.Drawing.Point(448, 25);
+			this.btnBrowseServerLocation.Name = "btnBrowseServerLocation";
+			this.btnBrowseServerLocation.Size = new System.Drawing.Size(75, 23);
+			this.btnBrowseServerLocation.TabIndex = 2;
+			this.btnBrowseServerLocation.Text = "Browse...";
+			this.btnBrowseServerLocation.UseVisualStyleBackColor = true;
+			this.btnBrowseServerLocation.Click += new System.EventHandler(this.btnBrowseServerLocation_Click);
 			// 
 			// txtServerLocation
 			// 
@@ -721,12 +721,12 @@ namespace EVSATO.akkOmi.Forms
 			this.tbcMain.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			this.tbcMain.Controls.Add(this.tblReport);
+			this.tbcMain.Controls.Add(this.tpReport);
 			this.tbcMain.Controls.Add(this.tpPractice);
 			this.tbcMain.Controls.Add(this.tpLicence);
 			this.tbcMain.Controls.Add(this.tpMappings);
 			this.tbcMain.Controls.Add(this.tpReportGroups);
-			this.tbcMain.Controls.Add(this.tblAdvanced);
+			this.tbcMain.Controls.Add(this.tpAdvanced);
 			this.tbcMain.Location = new System.Drawing.Point(12, 12);
 			this.tbcMain.Name = "tbcMain";
 			this.tbcMain.SelectedIndex = 0;
@@ -734,23 +734,23 @@ namespace EVSATO.akkOmi.Forms
 			this.tbcMain.TabIndex = 0;
 			this.tbcMain.SelectedIndexChanged += new System.EventHandler(this.tbcMain_SelectedIndexChanged);
 			// 
-			// tblReport
+			// tpReport
 			// 
-			this.tblReport.Controls.Add(this.chkGenerateInColour);
-			this.tblReport.Controls.Add(this.groupBox2);
-			this.tblReport.Controls.Add(this.btnBrowse);
-			this.tblReport.Controls.Add(this.txtClientTBFileLocation);
-			this.tblReport.Controls.Add(this.label1);
-			this.tblReport.Controls.Add(this.groupBox1);
-			this.tblReport.Controls.Add(this.label2);
-			this.tblReport.Controls.Add(this.txtClientName);
-			this.tblReport.Location = new System.Drawing.Point(4, 22);
-			this.tblReport.Name = "tblReport";
-			this.tblReport.Padding = new System.Windows.Forms.Padding(3);
-			this.tblReport.Size = new System.Drawing.Size(533, 312);
-			this.tblReport.TabIndex = 0;
-			this.tblReport.Text = "Report";
-			this.tblReport.UseVisualStyleBackColor = true;
+			this.tpReport.Controls.Add(this.chkGenerateInColour);
+			this.tpReport.Controls.Add(this.groupBox2);
+			this.tpReport.Controls.Add(this.btnBrowse);
+			this.tpReport.Controls.Add(this.txtClientTBFileLocation);
+			this.tpReport.Controls.Add(this.label1);
+			this.tpReport.Controls.Add(this.groupBox1);
+			this.tpReport.Controls.Add(this.label2);
+			this.tpReport.Controls.Add(this.txtClientName);
+			this.tpReport.Location = new System.Drawing.Point(4, 22);
+			this.tpReport.Name = "tpReport";
+			this.tpReport.Padding = new System.Windows.Forms.Padding(3);
+			this.tpReport.Size = new System.Drawing.Size(533, 312);
+			this.tpReport.TabIndex = 0;
+			this.tpReport.Text = "Report";
+			this.tpReport.UseVisualStyleBackColor = true;
 			// 
 			// chkGenerateInColour
 			// 
@@ -846,18 +846,18 @@ namespace EVSATO.akkOmi.Forms
 			this.tpReportGroups.Text = "Report Groups";
 			this.tpReportGroups.UseVisualStyleBackColor = true;
 			// 
-			// tblAdvanced
+			// tpAdvanced
 			// 
-			this.tblAdvanced.Controls.Add(this.txtServerLocation);
-			this.tblAdvanced.Controls.Add(this.button1);
-			this.tblAdvanced.Controls.Add(this.label7);
-			this.tblAdvanced.Location = new System.Drawing.Point(4, 22);
-			this.tblAdvanced.Name = "tblAdvanced";
-			this.tblAdvanced.Padding = new System.Windows.Forms.Padding(3);
-			this.tblAdvanced.Size = new System.Drawing.Size(533, 312);
-			this.tblAdvanced.TabIndex = 1;
-			this.tblAdvanced.Text = "Advanced";
-			this.tblAdvanced.UseVisualStyleBackColor = true;
+			this.tpAdvanced.Controls.Add(this.txtServerLocation);
+			this.tpAdvanced.Controls.Add(this.btnBrowseServerLocation);
+			this.tpAdvanced.Controls.Add(this.label7);
+			this.tpAdvanced.Location = new System.Drawing.Point(4, 22);
+			this.tpAdvanced.Name = "tpAdvanced";
+			this.tpAdvanced.Padding = new System.Windows.Forms.Padding(3);
+			this.tpAdvanced.Size = new System.Drawing.Size(533, 312);
+			this.tpAdvanced.TabIndex = 1;
+			this.tpAdvanced.Text = "Advanced";
+			this.tpAdvanced.UseVisualStyleBackColor = true;
 			// 
 			// licenceCtl2
 			// 
@@ -907,16 +907,16 @@ namespace EVSATO.akkOmi.Forms
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "(Set at runtime)";
 			this.tbcMain.ResumeLayout(false);
-			this.tblReport.ResumeLayout(false);
-			this.tblReport.PerformLayout();
+			this.tpReport.ResumeLayout(false);
+			this.tpReport.PerformLayout();
 			this.groupBox2.ResumeLayout(false);
 			this.groupBox2.PerformLayout();
 			this.tpPractice.ResumeLayout(false);
 			this.tpLicence.ResumeLayout(false);
 			this.tpMappings.ResumeLayout(false);
 			this.tpReportGroups.ResumeLayout(false);
-			this.tblAdvanced.ResumeLayout(false);
-			this.tblAdvanced.PerformLayout();
+			this.tpAdvanced.ResumeLayout(false);
+			this.tpAdvanced.PerformLayout();
 			this.ResumeLayout(false);
 
 		}
