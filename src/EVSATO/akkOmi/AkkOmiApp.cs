@@ -188,7 +188,7 @@ namespace EVSATO.akkOmi
                             string val = row[i].ToString();
                             if (!string.IsNullOrEmpty(val))
                             {
-                                colVal += double.Parse(row[i].ToString());
+                                colVal += double.Parse(val);
                             }
                             outputRow[i] = colVal;
                         }
