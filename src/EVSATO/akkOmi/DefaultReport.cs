@@ -545,8 +545,8 @@ namespace EVSATO.akkOmi
             else
             {
                 Paragraph paragraph = _section.AddParagraph();
-                // A marker at index 0 leaves an empty first piece, so highlighting starts off
-                // there too.
+                // Highlighting starts off; a marker at index 0 leaves an empty first piece, so bold
+                // still falls on the text after each opening marker.
                 bool highlight = false;
 
                 for (int i = 0; i < wordsF.Length; i++)
